@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class show_orange : MonoBehaviour
+{
+    int yes = 2;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+        yes = PlayerPrefs.GetInt("orange_boss");
+        if(yes == 0){
+            gameObject.SetActive(false);
+        }
+        if(yes == 1){
+            gameObject.SetActive(true);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class 塔防trigger : MonoBehaviour
+{
+    public bool is_collide;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        
+    }
+    private void OnTriggerStay2D(Collider2D collision)
+    {
+        if(collision.gameObject.tag == "塔防enemy")
+        {
+            is_collide = true;
+        }
+        else
+        {
+            is_collide = false;
+        }
+    }
+}

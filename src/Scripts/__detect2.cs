@@ -1,0 +1,43 @@
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class 结束detect2 : MonoBehaviour
+{
+    public GameObject boss;
+    bool is_finished;
+    public GameObject mubu;
+    public string level;
+    float timer;
+    // Start is called before the first frame update
+    void Start()
+    {
+        mubu.SetActive(false);
+    }
+
+    void FixedUpdate()
+    {
+        if (boss.GetComponent<巨人boss>().hp <= 0)
+        {
+            is_finished = true;
+        }
+        if (is_finished)
+        {
+            timer++;
+        }
+        if (timer == 300)
+        {
+            mubu.SetActive(true);
+        }
+        if (timer == 600)
+        {
+            SceneManager.LoadScene(level);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,40 @@
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class 结束detect8 : MonoBehaviour
+{
+    public GameObject boss;
+    bool is_finished;
+    public GameObject mubu;
+    float timer;
+    // Start is called before the first frame update
+    void Start()
+    {
+        mubu.SetActive(false);
+    }
+
+    void FixedUpdate()
+    {
+        if (boss.GetComponent<dickman_ctrl>().hp <= 0)
+        {
+            is_finished = true;
+            if (PlayerPrefs.GetInt("level_lock") < 7)
+            {
+                PlayerPrefs.SetInt("level_lock", 7);
+            }
+        }
+        if (is_finished)
+        {
+            timer++;
+        }
+        if (timer == 500)
+        {
+            mubu.SetActive(true);
+        }
+        if (timer == 800)
+        {
+            SceneManager.LoadScene("base2");
+        }
+    }
+}
