@@ -473,7 +473,7 @@ public class 虫子control : MonoBehaviour
     private void Update()
 
     {
-        if (player_dead && !is_dead&&status!="idle"&&player.GetComponent<新恐夜症player>().enemy_number==2) { ChangeAnimationState(monster_finish); if (!is_knocked) { rb.velocity = new Vector2(0, rb.velocity.y); this.gameObject.transform.position = new Vector2(player.transform.position.x + 12f*this.gameObject.transform.localScale.x, this.gameObject.transform.position.y);is_knocked = true; } }
+        if (player_dead && !is_dead&&status!="idle"&&player.GetComponent<新玩家ctrl>().enemy_number==2) { ChangeAnimationState(monster_finish); if (!is_knocked) { rb.velocity = new Vector2(0, rb.velocity.y); this.gameObject.transform.position = new Vector2(player.transform.position.x + 12f*this.gameObject.transform.localScale.x, this.gameObject.transform.position.y);is_knocked = true; } }
         if (hp <= 0)
         {
             if(!is_dead) { audio_source.PlayOneShot(scream2);Instantiate(Big_BLOOD, blood_pos.transform.position, Quaternion.identity); 

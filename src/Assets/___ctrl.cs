@@ -1358,7 +1358,7 @@ public class 新玩家ctrl : MonoBehaviour
         {
             stored_level = current_level;//每40次计时将前值变为后值
         }
-        current_level = SceneManager.GetActiveScene().ToString();//实时储存自己在哪个场景里
+        current_level = SceneManager.GetActiveScene().name;//实时储存自己在哪个场景里
         
         if(stored_level!=current_level)//如果切换场景了
         {

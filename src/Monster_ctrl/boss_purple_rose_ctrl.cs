@@ -11,12 +11,12 @@ public class gallery_ctrl : MonoBehaviour
     {
         player_data data = save_system.load_player();
 
-        if (data.unlock == false)
+        if (data == null || data.unlock == false)
         {
             grey.SetActive(true);
             color.SetActive(false);
         }
-        if(data.unlock == true)
+        if(data?.unlock == true)
         {
             grey.SetActive(false);
             color.SetActive(true);

@@ -16,6 +16,7 @@ public class change_scene : MonoBehaviour
     }
     public void load_lv()
     {
+        if (save_system.load_player() == null) return;
         SceneManager.LoadScene(save_system.load_player().cur_level);
     }
 }

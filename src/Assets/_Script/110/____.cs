@@ -8,7 +8,7 @@ public class 解锁关卡 : MonoBehaviour
     void Start()
     {
         level_data data = save_system.load_level();
-        level = data.level;
+        level = data?.level ?? 0;
     }
 
     // Update is called once per frame

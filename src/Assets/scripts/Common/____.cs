@@ -19,7 +19,7 @@ public class 语言切换 : MonoBehaviour
     void Start()
     {
         language_data data = save_system.load_Language();
-        language = data.language;
+        language = data?.language;
 
         if(language != "Chinese" && language != "English" && language != "Japanese")
         {
