@@ -80,13 +80,19 @@ namespace UnityEngine
 
         public MainModule main => new MainModule(this);
 
+        // Particles are emitted at the system (local space: its origin) and live Unity's default start lifetime, 5 s of scaled time.
         public void Emit(int count)
         {
-            for (int i = 0; i < count && particles.Count < maxParticles; i++) particles.Add(new Particle { position = transform.position });
+            Prune();
+            Vector3 at = simulationSpace == ParticleSystemSimulationSpace.World ? transform.position : Vector3.zero;
+            for (int i = 0; i < count && particles.Count < maxParticles; i++) particles.Add(new Particle { position = at, dies = Engine.time + 5 });
         }
+
+        void Prune() => particles.RemoveAll(p => Engine.time >= p.dies - 1e-6);
 
         public int GetParticles(Particle[] particles)
         {
+            Prune();
             int n = Math.Min(particles.Length, this.particles.Count);
             this.particles.CopyTo(0, particles, 0, n);
             return n;
@@ -102,6 +108,7 @@ namespace UnityEngine
 
         public struct Particle
         {
+            internal double dies;
             public Vector3 position { get; set; }
         }
     }
