@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class StandIn
     {
         // Empty scenes (the active one named `scene`), no input, empty PlayerPrefs, timeScale 1,
-        // a fresh data folder, Random seeded the same way each time.
+        // the default screen size, a fresh data folder, Random seeded the same way each time.
         public static void Reset(string scene = "scene")
         {
             foreach (GameObject g in Engine.objects) g.destroyed = true;
@@ -32,6 +32,7 @@ namespace UnityEngine
             Input.Clear();
             PlayerPrefs.values.Clear();
             Time.timeScale = 1;
+            Screen.SetResolution(1920, 1080, true);
             Random.random = new System.Random(1);
             string data = Path.Combine(Path.GetTempPath(), "standin-data-" + Environment.ProcessId);
             if (Directory.Exists(data)) Directory.Delete(data, true);
