@@ -7,15 +7,6 @@ using Xunit;
 public class BTests : Scene
 {
     // The ground's contact: it stops a body falling through it, as Unity's solver would.
-    sealed class Floor : MonoBehaviour
-    {
-        void OnCollisionStay2D(Collision2D c)
-        {
-            var rb = c.gameObject.GetComponent<Rigidbody2D>();
-            if (rb.velocity.y < 0) rb.velocity = new Vector2(rb.velocity.x, 0);
-        }
-    }
-
     static string Scene() => SceneManager.GetActiveScene().name;
 
     static int Count(string name) => StandIn.Objects(name).Count();
@@ -57,16 +48,6 @@ public class BTests : Scene
         typeof(T).GetField("player").SetValue(e, girl.gameObject);
         setup?.Invoke(e);
     });
-
-    static void Hit(Component e, int times = 1)
-    {
-        var sword = Obj("sword", "player_weapon", trigger: true);
-        for (int i = 0; i < times; i++)
-        {
-            StandIn.Touch(e.gameObject, sword);
-            StandIn.Part(e.gameObject, sword);
-        }
-    }
 
     static void Hitbox(GameObject weapon, string tag, Component girl)
     {

@@ -7,15 +7,6 @@ using Xunit;
 public class L1Tests : Scene
 {
     // The ground's contact: it stops a body falling through it, as Unity's solver would.
-    sealed class Floor : MonoBehaviour
-    {
-        void OnCollisionStay2D(Collision2D c)
-        {
-            var rb = c.gameObject.GetComponent<Rigidbody2D>();
-            if (rb.velocity.y < 0) rb.velocity = new Vector2(rb.velocity.x, 0);
-        }
-    }
-
     static GameObject Body(string name, System.Type part)
     {
         var g = StandIn.Prefab(name);

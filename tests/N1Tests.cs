@@ -10,16 +10,6 @@ public class N1Tests : Scene
     static string Active => SceneManager.GetActiveScene().name;
 
     // Tagged triggers (enemy hitboxes, the bonfire) that touch the player and leave.
-    static void Hit(Component player, string tag, int times = 1)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            GameObject h = Obj(tag, tag, trigger: true);
-            StandIn.Touch(player.gameObject, h);
-            StandIn.Part(player.gameObject, h);
-        }
-    }
-
     // The player's parts (poses, hitboxes, sound sources) are its children, so they persist with it across loads.
     static void Carry(Component player)
     {
@@ -33,15 +23,13 @@ public class N1Tests : Scene
 
     static 新恐夜症player OldPlayer()
     {
-        var init = new GameObject().AddComponent<初始化>();
-        init.scene = "level";
-        init.change_scene();
-        StandIn.Frame(1);
-        Make<没血>("no blood");
+        NewGame();
         return Make<新恐夜症player>("新玩家", p =>
         {
             p.state = Objs("state", 20);
             p.gameObject.AddComponent<Rigidbody2D>();
+            p.sword.AddComponent<Rigidbody2D>();
+            p.sword_thing.AddComponent<Rigidbody2D>();
         }, "Player");
     }
 
@@ -100,10 +88,8 @@ public class N1Tests : Scene
     {
         var p = NewPlayer();
         Carry(p);
-        p.sword.AddComponent<Rigidbody2D>();
-        p.sword_thing.AddComponent<Rigidbody2D>();
         StandIn.Frame(1);
-        Hit(p, "enemy1");
+        Hit(p, tag: "enemy1");
         Assert.Equal(5, p.HP);
         Assert.Equal(1, p.enemy_number);
         StandIn.Frame(1);
@@ -112,11 +98,11 @@ public class N1Tests : Scene
         StandIn.Frame(65);
         StandIn.Press(KeyCode.U);
         StandIn.Frame(1);
-        Hit(p, "普通");
+        Hit(p, tag: "普通");
         Assert.Equal(5, p.HP);
         Assert.Contains(p.Ding, StandIn.Played(p.audio_source1));
         StandIn.Frame(30);
-        Hit(p, "普通", 3);
+        Hit(p, 3, "普通");
         Assert.Equal(-0.4f, p.HP, 4);
         Assert.Equal(7, p.enemy_number);
         StandIn.Frame(2);
@@ -134,12 +120,10 @@ public class N1Tests : Scene
     {
         var p = NewPlayer();
         Carry(p);
-        p.sword.AddComponent<Rigidbody2D>();
-        p.sword_thing.AddComponent<Rigidbody2D>();
         new GameObject("FIRE").transform.position = new Vector3(4, 2, 0);
         StandIn.Frame(1);
         StandIn.Touch(p.gameObject, Obj("coin", "Money"));
-        Hit(p, "篝火");
+        Hit(p, tag: "篝火");
         Assert.Equal(75, PlayerPrefs.GetFloat("money"));
         Assert.Equal(1, PlayerPrefs.GetFloat("med"));
         Assert.Equal(10, PlayerPrefs.GetFloat("stick"));
@@ -148,12 +132,12 @@ public class N1Tests : Scene
         Assert.Equal(100, PlayerPrefs.GetFloat("max_energy"));
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("energy_regen"));
         Assert.Equal(1, PlayerPrefs.GetInt("level"));
-        Hit(p, "enemy1");
+        Hit(p, tag: "enemy1");
         StandIn.Press(KeyCode.Alpha2);
         StandIn.Frame(1);
         Assert.Equal(6, p.HP);
         Assert.Equal(0, p.med_number);
-        Hit(p, "tall", 3);
+        Hit(p, 3, "tall");
         StandIn.Frame(402); // death, then 8 s from the next tick
         Assert.Equal("CG_Hang", Active);
         StandIn.Press(KeyCode.R);
@@ -252,19 +236,17 @@ public class N1Tests : Scene
     {
         var p = OldPlayer();
         Carry(p);
-        p.sword.AddComponent<Rigidbody2D>();
-        p.sword_thing.AddComponent<Rigidbody2D>();
         new GameObject("FIRE").transform.position = new Vector3(4, 2, 0);
         StandIn.Frame(1);
         StandIn.Touch(p.gameObject, Obj("coin", "Money"));
-        Hit(p, "篝火");
+        Hit(p, tag: "篝火");
         Assert.Equal(100, PlayerPrefs.GetFloat("money"));
         Assert.Equal(1, PlayerPrefs.GetFloat("med"));
-        Hit(p, "enemy1");
+        Hit(p, tag: "enemy1");
         Assert.Equal(5, p.HP);
         StandIn.Frame(1);
         Assert.True(p.state[8].activeSelf);
-        Hit(p, "普通", 3);
+        Hit(p, 3, "普通");
         StandIn.Frame(1);
         Assert.True(p.is_dead);
         Assert.True(p.state[18].activeSelf);
@@ -288,7 +270,7 @@ public class N1Tests : Scene
         StandIn.Frame(2);
         Assert.Equal(1, bar.HP.fillAmount);
         Assert.Equal(1, bar.whiteBar.fillAmount);
-        Hit(p, "enemy1");
+        Hit(p, tag: "enemy1");
         StandIn.Frame(5);
         Assert.InRange(bar.HP.fillAmount, 0.9f, 0.99f);
         Assert.Equal(1, bar.whiteBar.fillAmount);
@@ -401,16 +383,14 @@ public class N1Tests : Scene
     public void 新立绘控制_shows_the_portrait_for_the_players_HP_and_death()
     {
         var p = NewPlayer();
-        p.sword.AddComponent<Rigidbody2D>();
-        p.sword_thing.AddComponent<Rigidbody2D>();
         var lihui = Make<新立绘控制>("portrait", l => l.lihui = Objs("lihui", 17)).lihui;
         int[] Shown() => Enumerable.Range(0, 17).Where(i => lihui[i].activeSelf).ToArray();
         StandIn.Frame(1);
         Assert.Equal(new[] { 0 }, Shown());
-        Hit(p, "crow", 3);
+        Hit(p, 3, "crow");
         StandIn.Frame(1);
         Assert.Equal(new[] { 3 }, Shown());
-        Hit(p, "crow", 3);
+        Hit(p, 3, "crow");
         StandIn.Frame(1);
         Assert.Equal(new[] { 2, 15 }, Shown());
     }

@@ -6,12 +6,10 @@ using Xunit;
 
 public class N2Tests : Scene
 {
-    // An enemy at x 10 and the player at x 0 (its dropped sword has a body): sensors on the enemy's *collider* objects, bodies on its other object fields.
+    // An enemy at x 10 and the player at x 0: sensors on the enemy's *collider* objects, bodies on its other object fields.
     static T Enemy<T>(Action<T> setup = null) where T : MonoBehaviour
     {
         var p = NewPlayer();
-        p.sword.AddComponent<Rigidbody2D>();
-        p.sword_thing.AddComponent<Rigidbody2D>();
         T e = Make<T>("enemy", c => { c.transform.position = new Vector3(10, 0, 0); c.gameObject.AddComponent<Rigidbody2D>(); setup?.Invoke(c); });
         foreach (FieldInfo f in typeof(T).GetFields())
             if (f.GetValue(e) is GameObject g)
@@ -23,12 +21,6 @@ public class N2Tests : Scene
     static 新玩家ctrl Player => GameObject.Find("新玩家").GetComponent<新玩家ctrl>();
 
     static void Meet(GameObject sensor) => StandIn.Touch(sensor, Player.gameObject);
-
-    static void Hit(Component e, int times = 1)
-    {
-        var sword = Obj("sword", "player_weapon", true);
-        for (int i = 0; i < times; i++) { StandIn.Touch(e.gameObject, sword); StandIn.Part(e.gameObject, sword); }
-    }
 
     static Vector2 V(Component e) => e.GetComponent<Rigidbody2D>().velocity;
 

@@ -39,20 +39,8 @@ public class N3Tests : Scene
     static final_ctrl Final() => Boss<final_ctrl>("turtle", b =>
         b.bossRenderer = Objs("body", 2).Select(g => g.AddComponent<SpriteRenderer>()).ToArray());
 
-    static void Hit(Component boss, int times = 1)
-    {
-        var sword = Obj("sword", "player_weapon", trigger: true);
-        for (int i = 0; i < times; i++)
-        {
-            StandIn.Touch(boss.gameObject, sword);
-            StandIn.Part(boss.gameObject, sword);
-        }
-    }
-
     static void PlayerDies(新玩家ctrl player)
     {
-        player.sword.AddComponent<Rigidbody2D>();
-        player.sword_thing.AddComponent<Rigidbody2D>();
         player.HP = 0;
         StandIn.Frame(2);
     }

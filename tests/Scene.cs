@@ -60,20 +60,49 @@ public abstract class Scene : IDisposable
     protected static GameObject[] Objs(string name, int count) =>
         Enumerable.Range(0, count).Select(i => new GameObject(name + i)).ToArray();
 
-    // The 新恐夜症 player "新玩家" after 初始化's new game, with "no blood" and the objects its Start reads.
-    protected static 新玩家ctrl NewPlayer()
+    // 初始化's new game (the active scene is then "level"), with "no blood".
+    protected static void NewGame()
     {
         var init = new GameObject().AddComponent<初始化>();
         init.scene = "level";
         init.change_scene();
         StandIn.Frame(1);
         Make<没血>("no blood");
+    }
+
+    // The 新恐夜症 player "新玩家" in a new game, with the objects its Start reads; the sword it drops on death has a body.
+    protected static 新玩家ctrl NewPlayer()
+    {
+        NewGame();
         return Make<新玩家ctrl>("新玩家", p =>
         {
             p.state = Objs("state", 30);
             p.cloth = Objs("cloth", 2);
             p.gameObject.AddComponent<Rigidbody2D>();
+            p.sword.AddComponent<Rigidbody2D>();
+            p.sword_thing.AddComponent<Rigidbody2D>();
         }, "Player");
+    }
+
+    // Strikes target `times` times with a trigger tagged `tag` (the player's weapon, or an enemy's hitbox).
+    protected static void Hit(Component target, int times = 1, string tag = "player_weapon")
+    {
+        GameObject by = Obj(tag, tag, trigger: true);
+        for (int i = 0; i < times; i++)
+        {
+            StandIn.Touch(target.gameObject, by);
+            StandIn.Part(target.gameObject, by);
+        }
+    }
+
+    // The ground, which the stand-in does not simulate: a body touching it stops falling.
+    protected sealed class Floor : MonoBehaviour
+    {
+        void OnCollisionStay2D(Collision2D c)
+        {
+            var rb = c.gameObject.GetComponent<Rigidbody2D>();
+            if (rb.velocity.y < 0) rb.velocity = new Vector2(rb.velocity.x, 0);
+        }
     }
 
     protected static string State(Animator a) => StandIn.State(a);
