@@ -39,6 +39,17 @@ public class N3Tests : Scene
     static final_ctrl Final() => Boss<final_ctrl>("turtle", b =>
         b.bossRenderer = Objs("body", 2).Select(g => g.AddComponent<SpriteRenderer>()).ToArray());
 
+    // The bar's fill after one hit of 10 on its boss, which had 40 hp when the bar started.
+    static float FillAfterHit<TBar>(新玩家ctrl player, Component boss) where TBar : Component
+    {
+        var bar = Make<TBar>("bar", b => b.gameObject.AddComponent<Image>());
+        StandIn.Frame(1);
+        player.atk_damage = 10;
+        Hit(boss);
+        StandIn.Frame(1);
+        return bar.GetComponent<Image>().fillAmount;
+    }
+
     static void PlayerDies(新玩家ctrl player)
     {
         player.HP = 0;
@@ -157,12 +168,7 @@ public class N3Tests : Scene
         var player = NewPlayer();
         var boss = Boss1();
         boss.hp = 40;
-        var bar = Make<新恐夜症boss1血条>("bar", b => b.gameObject.AddComponent<Image>());
-        StandIn.Frame(1);
-        player.atk_damage = 10;
-        Hit(boss);
-        StandIn.Frame(1);
-        Assert.Equal(0.75f, bar.GetComponent<Image>().fillAmount);
+        Assert.Equal(0.75f, FillAfterHit<新恐夜症boss1血条>(player, boss));
     }
 
     [Fact]
@@ -246,12 +252,7 @@ public class N3Tests : Scene
         var player = NewPlayer();
         var boss = BigMan();
         boss.hp = 40;
-        var bar = Make<新恐夜症boss2血条>("bar", b => b.gameObject.AddComponent<Image>());
-        StandIn.Frame(1);
-        player.atk_damage = 10;
-        Hit(boss);
-        StandIn.Frame(1);
-        Assert.Equal(0.75f, bar.GetComponent<Image>().fillAmount);
+        Assert.Equal(0.75f, FillAfterHit<新恐夜症boss2血条>(player, boss));
     }
 
     [Fact]
@@ -323,12 +324,7 @@ public class N3Tests : Scene
         var player = NewPlayer();
         var boss = Boss<植物boss_ctrl>("plant boss");
         boss.hp = 40;
-        var bar = Make<新恐夜症boss3血条>("bar", b => b.gameObject.AddComponent<Image>());
-        StandIn.Frame(1);
-        player.atk_damage = 10;
-        Hit(boss);
-        StandIn.Frame(1);
-        Assert.Equal(0.75f, bar.GetComponent<Image>().fillAmount);
+        Assert.Equal(0.75f, FillAfterHit<新恐夜症boss3血条>(player, boss));
     }
 
     [Fact]
