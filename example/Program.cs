@@ -2,7 +2,8 @@
 // then the title scene, built when "cover" loads, with its buttons wired as the scene file wires them.
 // Reads one command a line: a button's name clicks it, "key <KeyCode>" presses a key for one frame,
 // "wait <frames>" runs frames, "quit" ends. After each it prints the scene, the saved language,
-// the screen size and the PlayerPrefs that a new game writes.
+// the screen size and the PlayerPrefs that a new game writes. Saves and PlayerPrefs last between runs
+// in the folder "saves"; the PlayerPrefs are written when it quits ("quit" or the end of its input).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -11,6 +12,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 StandIn.Reset("splash");
+StandIn.Keep("saves");
 SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "cover") Title(); };
 new GameObject("splash").AddComponent<load_cover>();
 
@@ -31,6 +33,7 @@ for (string line; (line = Console.ReadLine()?.Trim()) != null && line != "quit";
         $"screen={Screen.width}x{Screen.height} money={PlayerPrefs.GetFloat("money")} " +
         $"level_lock={PlayerPrefs.GetInt("level_lock")} is_started={PlayerPrefs.GetFloat("is_started")}");
 }
+StandIn.Quit();
 
 static GameObject Button(string name, UnityAction click)
 {

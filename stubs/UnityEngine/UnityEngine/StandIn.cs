@@ -2,6 +2,7 @@
 // Not Unity's API; the example and the tests call it, no script in src/ does.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
@@ -38,6 +39,22 @@ namespace UnityEngine
             if (Directory.Exists(data)) Directory.Delete(data, true);
             Application.persistentDataPath = Directory.CreateDirectory(data).FullName;
         }
+
+        // Keeps the saves and PlayerPrefs in `folder` between runs, as Unity does: reads the PlayerPrefs
+        // written there by Quit. Call it after Reset.
+        public static void Keep(string folder)
+        {
+            Application.persistentDataPath = Directory.CreateDirectory(folder).FullName;
+            if (!File.Exists(Prefs)) return;
+            foreach (string[] p in File.ReadLines(Prefs).Select(line => line.Split('\t', 3)))
+                PlayerPrefs.values[p[1]] = p[0] == "int" ? int.Parse(p[2]) : p[0] == "float" ? (object)float.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
+        }
+
+        // Writes the PlayerPrefs to the data folder as plain text, as Unity does when the game quits.
+        public static void Quit() => File.WriteAllLines(Prefs, PlayerPrefs.values.Select(p =>
+            (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t" + p.Key + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+
+        static string Prefs => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
         public static void Frame(int count = 1)
         {
