@@ -427,8 +427,10 @@ public class L2Tests : Scene
     {
         var b = Enemy<boss2_ctrl>(null, "weapon");
         StandIn.Frame(10);
+        Assert.Equal(0, V(b).x);
         Enter(b.trigger_collider, b.player, 150);
         Assert.Equal("boss2 trigger", State(b.animator));
+        Assert.Equal(0, V(b).x);
         Assert.Equal("monster", b.gameObject.tag);
         StandIn.Frame(1);
         Assert.Equal("boss2 idle", State(b.animator));
@@ -450,6 +452,8 @@ public class L2Tests : Scene
         Assert.True(b.weapon2_light.activeSelf);
         StandIn.Frame(54);
         Assert.Equal(new Vector2(90, -90), V(b.weapon2));
+        Enter(b.atk_collider, b.player, 1); // the second swing is still on: the first waits
+        Assert.False(b.weapon1_light.activeSelf);
         Hit(b, "player_weapon");
         Assert.Equal(595, b.hp);
         Hit(b, "player_weapon", 119);
@@ -639,6 +643,26 @@ public class L2Tests : Scene
         StandIn.Frame(102);
         Assert.Equal(25, Count("black_hole"));
         StandIn.Frame(98);
+        Assert.True(b == null);
+    }
+
+    [Fact]
+    public void boss3ctrl_lands_each_teleport_on_a_black_hole_and_dies_alike_at_any_frame_rate()
+    {
+        var b = Enemy<boss3ctrl>(null, "bullet_pre", "sythe");
+        b.tp_point2.transform.position = new Vector3(4, 2, 0);
+        Enter(b.atk_collider, b.player, 3768); // tick 3794: the third teleport
+        Assert.Equal(58, Count("black_hole"));
+        StandIn.Frame(1);
+        Assert.Equal(1, StandIn.Objects("black_hole(Clone)").Count(h => h.transform.position == b.tp_point2.transform.position));
+        StandIn.Frame(100);
+        Assert.Equal(b.tp_point2.transform.position, b.transform.position);
+        Time.timeScale = 0.5f; // two frames a physics tick: one black hole a tick still
+        Hit(b, "player_weapon", 60);
+        StandIn.Frame(206);
+        Assert.Equal(65, Count("black_hole"));
+        Time.timeScale = 2; // two physics ticks a frame, from tick 103 on: 200 falls between two frames
+        StandIn.Frame(49);
         Assert.True(b == null);
     }
 

@@ -82,7 +82,7 @@ public class boss2_ctrl : MonoBehaviour
             {
                 trigger_timer++;
             }
-            if (trigger_timer > 150)
+            if (trigger_timer > 150 && status == "triggered")
             {
                 status = "move";
             }
@@ -93,11 +93,11 @@ public class boss2_ctrl : MonoBehaviour
                     ChangeAnimationState(monster_idle);
                 }
             }
-            if (gameObject.transform.position.x > player.transform.position.x + 0.5)
+            if (trigger_timer > 150 && gameObject.transform.position.x > player.transform.position.x + 0.5)
             {
                 rb.velocity = new Vector2(-1.5f, rb.velocity.y);
             }
-            if (gameObject.transform.position.x < player.transform.position.x - 0.5)
+            if (trigger_timer > 150 && gameObject.transform.position.x < player.transform.position.x - 0.5)
             {
                 rb.velocity = new Vector2(1.5f, rb.velocity.y);
             }
@@ -249,7 +249,7 @@ public class boss2_ctrl : MonoBehaviour
             weapon4.SetActive(false);
             gameObject.layer = LayerMask.NameToLayer("dead enemy");
         }
-        if (death_timer == 200)
+        if (death_timer >= 200)
         {
             SceneManager.LoadScene("lab1");
         }

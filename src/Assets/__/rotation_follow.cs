@@ -90,11 +90,15 @@ float timer=3;
             }
 
         }
-        if(Input.GetKeyDown(KeyCode.Alpha1)){
+        if(Input.GetKeyDown(KeyCode.Alpha1) && gun_number != 1){
             gun_number = 1 ;
+            is_reloading = false;
+            reload_timer = 60;
         }
-        if(Input.GetKeyDown(KeyCode.Alpha2)){
+        if(Input.GetKeyDown(KeyCode.Alpha2) && gun_number != 2){
             gun_number = 2 ;
+            is_reloading = false;
+            reload_timer = 60;
         }
 
             

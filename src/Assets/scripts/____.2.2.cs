@@ -149,6 +149,10 @@ public class 玩家控制 : MonoBehaviour
                 is_jump = true;
             }
         }
+        if(Input.GetKeyDown(KeyCode.P))
+        {
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        }
     }
 
     private void OnCollisionEnter2D(Collision2D collision)
@@ -331,10 +335,6 @@ public class 玩家控制 : MonoBehaviour
         else if (is_knife == true)
         {
             rb.AddForce(transform.up * -20);
-        }
-        if(Input.GetKeyDown(KeyCode.P))
-        {
-            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
         if(is_knife == false)
         {

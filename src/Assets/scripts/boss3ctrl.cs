@@ -80,6 +80,10 @@ public class boss3ctrl : MonoBehaviour
         {
             death_timer += 1;
         }
+        if(death_timer>=98&&death_timer<=102)
+        {
+            Instantiate(black_hole, self_hole_point.transform.position, Quaternion.identity);
+        }
         
         player_vector=new Vector2(gameObject.transform.position.x - player.transform.position.x,gameObject.transform.position.y - player.transform.position.y);
         if(tp_count==3)
@@ -340,7 +344,7 @@ public class boss3ctrl : MonoBehaviour
                         Instantiate(black_hole, tp_point1.transform.position, Quaternion.identity);
                     if (tp_count == 2)
                         Instantiate(black_hole, tp_point3.transform.position, Quaternion.identity);
-                    if (tp_count == 0)
+                    if (tp_count == 3)
                         Instantiate(black_hole, tp_point2.transform.position, Quaternion.identity);
                     Instantiate(black_hole, self_hole_point.transform.position, Quaternion.identity);
                 }
@@ -402,9 +406,9 @@ public class boss3ctrl : MonoBehaviour
                 if (blood_count == 4)
                     temp=Instantiate(blood3, new Vector3(contactPoint.x, contactPoint.y, 0), Quaternion.identity);
             }
-            if (transform.localScale.x < 0)
+            if (transform.localScale.x < 0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
             }
             blood_count += 1;
             if (blood_count >= 5)
@@ -426,9 +430,9 @@ public class boss3ctrl : MonoBehaviour
                 temp = Instantiate(blood2, blood_pos.transform.position, Quaternion.identity);
             if (blood_count == 4)
                 temp = Instantiate(blood3, blood_pos.transform.position, Quaternion.identity);
-            if (transform.localScale.x < 0)
+            if (transform.localScale.x < 0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
             }
             blood_count += 1;
             if (blood_count >= 5)
@@ -455,11 +459,7 @@ public class boss3ctrl : MonoBehaviour
             hp_bg.SetActive(false);
             hp_bar.SetActive(false);
         }
-        if(death_timer>=98&&death_timer<=102)
-        {
-            Instantiate(black_hole, self_hole_point.transform.position, Quaternion.identity);
-        }
-        if (death_timer == 200)
+        if (death_timer >= 200)
         {
             Destroy(gameObject);
         }    
