@@ -168,9 +168,9 @@ public class 蘑菇怪 : MonoBehaviour
                         temp = Instantiate(blood3, new Vector3(collisionpoint.x, collisionpoint.y, 0), Quaternion.identity);
                     }
                 }
-                if (this.transform.localScale.x < 0)
+                if (this.transform.localScale.x < 0 && blood_count % 2 == 0)
                 {
-                    temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                    temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
                 }
                 blood_count++;
                 if (blood_count >= 5) { blood_count = 0; }
@@ -199,9 +199,9 @@ public class 蘑菇怪 : MonoBehaviour
             {
                 temp=Instantiate(blood3, blood_pos.transform.position, Quaternion.identity);
             }
-            if (this.transform.localScale.x < 0)
+            if (this.transform.localScale.x < 0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
             }
             blood_count++;
             if (blood_count >= 5) { blood_count = 0; }

@@ -140,7 +140,7 @@ public class zombie_ctrl : MonoBehaviour //怪物移动
                 if(blood_count == 4) { temp = Instantiate(blood3, new Vector3(temp_pos.x, temp_pos.y, 0), Quaternion.identity); }
                 
             }
-            if(transform.localScale.x < 0) { temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x); }
+            if(transform.localScale.x < 0 && blood_count % 2 == 0) { temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z); }
             
             blood_count++;
             if (blood_count >= 5) { blood_count = 0; }
@@ -158,7 +158,7 @@ public class zombie_ctrl : MonoBehaviour //怪物移动
             if (blood_count == 0) { temp = Instantiate(blood, blood_pos.transform.position, Quaternion.identity); }
             if (blood_count == 2) { temp = Instantiate(blood2, blood_pos.transform.position, Quaternion.identity); }
             if (blood_count == 4) { temp = Instantiate(blood3, blood_pos.transform.position, Quaternion.identity); }
-            if (transform.localScale.x < 0) { temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x); }
+            if (transform.localScale.x < 0 && blood_count % 2 == 0) { temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z); }
 
             blood_count++;
             if (blood_count >= 5) { blood_count = 0; }

@@ -321,7 +321,9 @@ public class L2Tests : Scene
         Assert.Equal("zombie_pause", State(m.animator));
         Hit(m, "player_weapon", 3);
         Assert.Equal(2, Hp(m));
+        Assert.Equal(new Vector3(-1, 1, 1), One("blood").transform.localScale);
         Hit(m, "bullet", 2);
+        Assert.Equal(new Vector3(-1, 1, 1), One("blood2").transform.localScale);
         StandIn.Frame(1);
         Assert.Equal("zombie_die", State(m.animator));
         Assert.Equal(1, Count("ammo_case"));
@@ -408,6 +410,20 @@ public class L2Tests : Scene
         Assert.Equal("spider_die", State(m.animator));
         Assert.Equal(1, Count("ammo_case"));
         Assert.Equal(LayerMask.NameToLayer("dead enemy"), m.gameObject.layer);
+    }
+
+    [Fact]
+    public void 蜘蛛control_puts_away_its_second_bite_when_killed_mid_attack()
+    {
+        var m = Enemy<蜘蛛control>();
+        StandIn.Frame(1);
+        Enter(m.trigger_collider, m.player, 76);
+        Enter(m.atk_collider2, m.player, 53);
+        Assert.True(m.weapon2.activeSelf);
+        Hit(m, "player_weapon", 24);
+        StandIn.Frame(10);
+        Assert.Equal("spider_die", State(m.animator));
+        Assert.False(m.weapon2.activeSelf);
     }
 
     [Fact]

@@ -135,8 +135,8 @@ public class 女蘑菇 : MonoBehaviour
                     if (blood_count == 4)
                         temp = Instantiate(blood3, new Vector3(current_pos.x, current_pos.y, 0), Quaternion.identity);
                 }
-                if (transform.localScale.x < 0)
-                    temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                if (transform.localScale.x < 0 && blood_count % 2 == 0)
+                    temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
                 blood_count = blood_count + 1;
                 if (blood_count >= 5)
                     blood_count = 0;
@@ -156,8 +156,8 @@ public class 女蘑菇 : MonoBehaviour
                     temp = Instantiate(blood2, blood_pos.transform.position, Quaternion.identity);
                 if (blood_count == 4)
                     temp = Instantiate(blood3, blood_pos.transform.position, Quaternion.identity);
-                if (transform.localScale.x < 0)
-                    temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                if (transform.localScale.x < 0 && blood_count % 2 == 0)
+                    temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
                 blood_count = blood_count + 1;
                 if (blood_count >= 5)
                     blood_count = 0;

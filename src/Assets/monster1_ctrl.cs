@@ -149,9 +149,9 @@ public class monster1_ctrl : MonoBehaviour
                     temp = Instantiate(blood3, new Vector3(pos.x, pos.y, 0), Quaternion.identity);
                 }
             }
-            if (transform.localScale.x < 0)
+            if (transform.localScale.x < 0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x) ;
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z) ;
             }
             blood_count++;
             if (blood_count >= 5)
@@ -179,9 +179,9 @@ public class monster1_ctrl : MonoBehaviour
             {
                 temp = Instantiate(blood3, blood_pos.transform.position, Quaternion.identity);
             }
-            if (transform.localScale.x < 0)
+            if (transform.localScale.x < 0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
             }
             blood_count++;
             if (blood_count >= 5)

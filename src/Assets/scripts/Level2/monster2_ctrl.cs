@@ -229,9 +229,9 @@ public class monster2_ctrl : MonoBehaviour
                    
             }
 
-            if (transform.localScale.x < 0)
+            if (transform.localScale.x < 0 && blood_count % 2 == 0)
                 {
-                    temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                    temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
 
                 }
 
@@ -270,9 +270,9 @@ public class monster2_ctrl : MonoBehaviour
                 temp = Instantiate(blood3, blood_pos.transform.position, Quaternion.identity);
             }
 
-            if(transform.localScale.x < 0)
+            if(transform.localScale.x < 0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
 
             }
 

@@ -202,6 +202,7 @@ public class 蜘蛛control : MonoBehaviour
             }
             is_dead = true;
             weapon.SetActive(false);
+            weapon2.SetActive(false);
             gameObject.layer = LayerMask.NameToLayer("dead enemy");
         }
     }
