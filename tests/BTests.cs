@@ -114,11 +114,11 @@ public class BTests : Scene
         StandIn.Press(KeyCode.J);
         StandIn.Frame(1);
         Assert.True(p.state[11].activeSelf);
-        StandIn.Frame(5);
+        StandIn.Frame(3);
         Assert.Equal(0, Count("knife_light3(Clone)"));
         StandIn.Frame(1);
         Assert.Equal(-1, StandIn.Objects("knife_light3(Clone)").Single().transform.localScale.x);
-        StandIn.Frame(14);
+        StandIn.Frame(16);
         StandIn.Press(KeyCode.J);
         StandIn.Frame(1);
         Assert.True(p.state[12].activeSelf);
@@ -138,6 +138,12 @@ public class BTests : Scene
         StandIn.Press(KeyCode.J);
         StandIn.Frame(1);
         Assert.True(p.state[7].activeSelf);
+        StandIn.Frame(1);
+        var claw = Obj("claw", "boss1", trigger: true);
+        StandIn.Touch(p.gameObject, claw); // an attack after a dash still shields her
+        StandIn.Frame(1);
+        Assert.False(p.is_dead);
+        StandIn.Part(p.gameObject, claw);
 
         StandIn.Press(KeyCode.Q);
         StandIn.Frame(50);
@@ -145,6 +151,11 @@ public class BTests : Scene
         StandIn.Press(KeyCode.Q);
         StandIn.Frame(60);
         Assert.Equal(5, p.ortho.m_Lens.OrthographicSize, 3);
+        Time.timeScale = 0.5f; // Q on a frame with no fixed step still zooms
+        StandIn.Press(KeyCode.Q);
+        StandIn.Frame(100);
+        Assert.Equal(3.56, p.ortho.m_Lens.OrthographicSize, 3);
+        Time.timeScale = 1;
 
         StandIn.Press(KeyCode.R);
         StandIn.Frame(1);
@@ -173,7 +184,9 @@ public class BTests : Scene
         StandIn.Frame(1);
         Assert.Equal(1, Count("intestine1(Clone)"));
         Assert.Equal(6, Count("intestine2(Clone)"));
-        StandIn.Frame(348);
+        StandIn.Frame(68);
+        Assert.Equal(2.93, p.ortho.m_Lens.OrthographicSize, 3);
+        StandIn.Frame(280);
         Assert.Equal("scene", Scene());
         StandIn.Frame(1);
         Assert.Equal("腰斩CG", Scene());
@@ -258,7 +271,17 @@ public class BTests : Scene
         StandIn.Frame(1);
         Assert.True(p.state[0].activeSelf);
 
-        StandIn.Touch(p.gameObject, Obj("blade", "enemy2", trigger: true));
+        StandIn.Press(KeyCode.L);
+        StandIn.Frame(12);
+        StandIn.Press(KeyCode.J);
+        StandIn.Frame(3);
+        var blade = Obj("blade", "enemy2", trigger: true);
+        StandIn.Touch(p.gameObject, blade); // a hit mid-attack, after a dash, does not hurt
+        StandIn.Frame(1);
+        Assert.False(p.is_dead);
+        StandIn.Part(p.gameObject, blade);
+        StandIn.Frame(20);
+        StandIn.Touch(p.gameObject, blade);
         StandIn.Frame(1);
         Assert.True(p.is_dead);
         Assert.True(p.state[10].activeSelf);
@@ -329,6 +352,8 @@ public class BTests : Scene
         Assert.True(g.is_dead);
         StandIn.Frame(1);
         Assert.True(e.trigger_collider == null);
+        StandIn.Frame(2);
+        Assert.False(e.weapon.activeSelf);
     }
 
     [Fact]
@@ -414,6 +439,9 @@ public class BTests : Scene
         Assert.Equal(new Vector2(-50, 0), Velocity("star(Clone)"));
         StandIn.Frame(30);
         Assert.Equal("enemy2_pause", State(e.animator));
+        StandIn.Touch(g.gameObject, Obj("claw", "enemy1", trigger: true));
+        StandIn.Frame(40);
+        Assert.Equal("enemy2_atk", State(e.animator));
 
         Hit(e);
         StandIn.Frame(2);
@@ -461,6 +489,22 @@ public class BTests : Scene
         Assert.Equal(new Vector2(-5, 4), Velocity("limb1(Clone)"));
         Assert.Equal(new Vector2(-2, 4), Velocity("limb2(Clone)"));
         Assert.Equal(6, Count("blood(Clone)"));
+    }
+    [Fact]
+    public void enemy3_ctrl_holds_back_while_the_player_is_in_its_second_zone_then_strikes_again()
+    {
+        var g = Girl();
+        var e = Foe<enemy3_ctrl>(g);
+        StandIn.Touch(e.trigger_collider3, g.gameObject);
+        StandIn.Frame(31);
+        StandIn.Touch(e.trigger_collider2, g.gameObject);
+        StandIn.Frame(1);
+        StandIn.Part(e.trigger_collider2, g.gameObject);
+        StandIn.Touch(e.trigger_collider, g.gameObject);
+        StandIn.Frame(128);
+        Assert.Equal("enemy3 run", State(e.animator));
+        StandIn.Frame(1);
+        Assert.Equal("enemy3 atk1", State(e.animator));
     }
     [Fact]
     public void boss1_ctrl_walks_at_the_player_dash_slashes_pushes_and_breaks_apart_after_ten_hits()
@@ -586,6 +630,22 @@ public class BTests : Scene
     }
 
     [Fact]
+    public void boss4_ctrl_facing_right_teleports_left_of_the_player_and_slams_toward_it()
+    {
+        var g = Girl();
+        g.transform.position = new Vector3(10, 0);
+        var e = Foe<boss4_ctrl>(g);
+        var rb = e.GetComponent<Rigidbody2D>();
+        StandIn.Touch(e.trigger_collider, g.gameObject);
+        StandIn.Frame(46);
+        Assert.Equal(1, e.transform.localScale.x);
+        StandIn.Touch(e.atk_collider4, g.gameObject);
+        StandIn.Frame(55);
+        Assert.Equal(-10, e.transform.position.x);
+        Assert.Equal(30, rb.velocity.x);
+    }
+
+    [Fact]
     public void boss5_ctrl_wakes_dash_slashes_teleports_and_dies_into_its_second_phase()
     {
         var g = Girl();
@@ -636,6 +696,22 @@ public class BTests : Scene
         Assert.True(e.gameObject.activeSelf);
         StandIn.Frame(1);
         Assert.False(e.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void boss5_ctrl_facing_right_teleports_left_of_the_player_and_slams_toward_it()
+    {
+        var g = Girl();
+        g.transform.position = new Vector3(10, 0);
+        var e = Foe<boss5_ctrl>(g);
+        var rb = e.GetComponent<Rigidbody2D>();
+        StandIn.Touch(e.trigger_collider, g.gameObject);
+        StandIn.Frame(56);
+        Assert.Equal(-1, e.transform.localScale.x);
+        StandIn.Touch(e.atk_collider4, g.gameObject);
+        StandIn.Frame(51);
+        Assert.Equal(0, e.transform.position.x);
+        Assert.Equal(30, rb.velocity.x);
     }
 
     [Fact]
@@ -769,10 +845,15 @@ public class BTests : Scene
         Assert.Equal(new[] { e.slash }, StandIn.Played(e.audio_source2));
         StandIn.Frame(14);
         Assert.False(e.weapon.activeSelf);
+        StandIn.Part(e.atk_collider, g.gameObject);
+        StandIn.Touch(e.atk_collider4, g.gameObject);
+        StandIn.Frame(95);
+        Assert.True(e.weapon3.activeSelf);
 
         Hit(e, 30);
         StandIn.Frame(1);
         Assert.Equal("boss3_disappear", State(e.animator));
+        Assert.False(e.weapon3.activeSelf);
         Assert.True(e.death.activeSelf);
         Assert.Equal(e.scream2, StandIn.Played(e.audio_source).Last());
         Assert.Equal(31, Count("particle_blood(Clone)"));
@@ -802,6 +883,10 @@ public class BTests : Scene
         Assert.True(e.weapon.activeSelf);
         StandIn.Frame(3);
         Assert.False(e.weapon.activeSelf);
+        StandIn.Part(e.atk_collider, g.gameObject);
+        StandIn.Touch(e.atk_collider4, g.gameObject);
+        StandIn.Frame(92);
+        Assert.True(e.weapon3.activeSelf);
 
         Hit(e, 2);
         StandIn.Frame(1);
@@ -814,6 +899,7 @@ public class BTests : Scene
         Hit(e, 2);
         StandIn.Frame(1);
         Assert.Equal("melee enemy disappear", State(e.animator));
+        Assert.False(e.weapon3.activeSelf);
         Assert.True(e.death.activeSelf);
         Assert.Equal(e.scream2, StandIn.Played(e.audio_source).Last());
     }

@@ -78,6 +78,18 @@ public class 新血姬player : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.R)){
         SceneManager.LoadScene(SceneManager.GetActiveScene().name); // 重载当前场景
         }
+            if(Input.GetKeyDown(KeyCode.Q)) 
+            {
+                if(!iscamera&&ortho.m_Lens.OrthographicSize >= camera_size)
+                {
+                    camera_size = ortho.m_Lens.OrthographicSize;
+                    iscamera = true;
+                }
+                else if(iscamera && camera_timer >=50)
+                {
+                    iscamera = false;
+                }
+            }
            if (HP <= 0) {
                if (!is_dead) {
                    audio_source1.PlayOneShot(scream);
@@ -361,19 +373,6 @@ void FixedUpdate() {
         atk_pose_timer = 0;
     }
     
-    if(Input.GetKeyDown(KeyCode.Q)) 
-    {
-        if(!iscamera&&ortho.m_Lens.OrthographicSize >= camera_size)
-        {
-            camera_size = ortho.m_Lens.OrthographicSize;
-            iscamera = true;
-        }
-        else if(iscamera && camera_timer >=50)
-        {
-            iscamera = false;
-        }
-    }
-    
 
     if(iscamera)
     {
@@ -387,7 +386,7 @@ void FixedUpdate() {
     if(!iscamera)
     {
         camera_timer = 0;
-        if(ortho.m_Lens.OrthographicSize<camera_size)
+        if(ortho.m_Lens.OrthographicSize<camera_size && !is_dead)
         {
         ortho.m_Lens.OrthographicSize += 0.03f;
         }
@@ -565,7 +564,7 @@ void FixedUpdate() {
             }
         }
 
-        if(atk_timer > 19) {
+        if(atk_timer >= 18) {
             atk_timer = 0;
         }
 
@@ -588,7 +587,7 @@ void FixedUpdate() {
                 ChangeAnimationState(5);
             }
         }
-        if(flash_timer > 9) {
+        if(flash_timer >= 9) {
             flash_timer = 0;
 
         }

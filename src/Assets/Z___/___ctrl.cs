@@ -283,11 +283,11 @@ public class 破戒僧ctrl : MonoBehaviour
                 rb.AddForce(transform.up * -5000);
                 if (gameObject.transform.position.x > player.transform.position.x + 0.1f)
                 {
-                    rb.velocity = new Vector2(transform.localScale.x * -120, rb.velocity.y);
+                    rb.velocity = new Vector2(-120, rb.velocity.y);
                 }
                 if (gameObject.transform.position.x < player.transform.position.x - 0.1f)
                 {
-                    rb.velocity = new Vector2(transform.localScale.x * -120, rb.velocity.y);
+                    rb.velocity = new Vector2(120, rb.velocity.y);
                 }
                 audio_source2.PlayOneShot(slash);
             }
@@ -371,6 +371,7 @@ public class 破戒僧ctrl : MonoBehaviour
 
             weapon.SetActive(false);
             weapon2.SetActive(false);
+            weapon3.SetActive(false);
             gameObject.layer = LayerMask.NameToLayer("dead enemy");
             rb.velocity = new Vector2(0, rb.velocity.y);
         }

@@ -202,6 +202,10 @@ public class enemy3_ctrl : MonoBehaviour
                     timer2=0;
                 }
             }
+            if (triggered2 == true)
+            {
+                trigger_timer2++;
+            }
             if (trigger_timer2 > 125)
             {
                 triggered2 = false;

@@ -401,7 +401,7 @@ public class ninjga_girl_move : MonoBehaviour
 
                 }
             }
-            if (atk_timer > 19)
+            if (atk_timer >= 18)
             {
                 atk_timer = 0;
             }
@@ -427,7 +427,7 @@ public class ninjga_girl_move : MonoBehaviour
 
                 }
             }
-            if (flash_timer > 9)
+            if (flash_timer >= 9)
             {
                 flash_timer = 0;
             }

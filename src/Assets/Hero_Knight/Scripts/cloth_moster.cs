@@ -252,11 +252,11 @@ public class 旗袍CTRL : MonoBehaviour
                 rb.AddForce(transform.up * -6000);
                 if (gameObject.transform.position.x > player.transform.position.x + 0.1f)
                 {
-                    rb.velocity = new Vector2(transform.localScale.x * -160, rb.velocity.y);
+                    rb.velocity = new Vector2(-160, rb.velocity.y);
                 }
                 if (gameObject.transform.position.x < player.transform.position.x - 0.1f)
                 {
-                    rb.velocity = new Vector2(transform.localScale.x * -160, rb.velocity.y);
+                    rb.velocity = new Vector2(160, rb.velocity.y);
                 }
                 audio_source2.PlayOneShot(slash);
             }
@@ -341,6 +341,7 @@ public class 旗袍CTRL : MonoBehaviour
             }
             weapon.SetActive(false);
             weapon2.SetActive(false);
+            weapon3.SetActive(false);
             gameObject.layer = LayerMask.NameToLayer("dead enemy");
             rb.velocity = new Vector2(0, rb.velocity.y);
 

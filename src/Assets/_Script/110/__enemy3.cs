@@ -134,7 +134,7 @@ public class 血姬enemy3 : MonoBehaviour
                     idle_timer = 0;
                 }
             }
-            if (trigger_collider.GetComponent<trigger_collider_red>().triggered && trigger_timer<=15)
+            if (trigger_collider != null && trigger_collider.GetComponent<trigger_collider_red>().triggered && trigger_timer<=15)
             {
                 status = "triggered";
                 gameObject.tag = "monster";
@@ -231,9 +231,9 @@ public class 血姬enemy3 : MonoBehaviour
             {
                 temp = Instantiate(blood3, blood_pos.transform.position, Quaternion.identity);
             }
-            if(transform.localScale.x < 0)
+            if(transform.localScale.x < 0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2( - temp.transform.localScale.y, temp.transform.localScale.x);
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
             }
             blood_count++;
             if (blood_count >= 5)

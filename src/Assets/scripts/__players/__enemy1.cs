@@ -182,7 +182,7 @@ public class 血姬enemy1 : MonoBehaviour
 
             }
             //触发部分
-            if (trigger_collider.GetComponent<trigger_collider_red>().triggered == true && trigger_timer <= 15)
+            if (trigger_collider != null && trigger_collider.GetComponent<trigger_collider_red>().triggered == true && trigger_timer <= 15)
             {
                 status = "triggered";
                 gameObject.tag = "monster";
@@ -322,9 +322,9 @@ public class 血姬enemy1 : MonoBehaviour
             {
                 temp=Instantiate(blood3, blood_pos.transform.position, Quaternion.identity);
             }
-            if(transform.localScale.x<0)
+            if(transform.localScale.x<0 && blood_count % 2 == 0)
             {
-                temp.transform.localScale = new Vector2(-temp.transform.localScale.y, temp.transform.localScale.x);
+                temp.transform.localScale = new Vector3(-temp.transform.localScale.x, temp.transform.localScale.y, temp.transform.localScale.z);
             }
 
             blood_count++;

@@ -335,7 +335,7 @@ public class boss4_ctrl : MonoBehaviour
                 }
                 if(gameObject.transform.position.x < player.transform.position.x  - 0.1f)
                 {
-                    rb.velocity = new Vector2(transform.localScale.x * -30,rb.velocity.y);
+                    rb.velocity = new Vector2(30,rb.velocity.y);
                 }
             }
 
