@@ -106,6 +106,10 @@ public class DTests : Scene
         Tap(KeyCode.Mouse0);
         Assert.Equal("two", talk.textbox.text);
         Tap(KeyCode.Mouse0);
+        Assert.Equal("three", talk.textbox.text);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(talk.canvas.activeSelf);
+        Tap(KeyCode.Mouse0);
         Assert.Equal(1, Time.timeScale);
         Assert.False(talk.pic.activeSelf);
         Assert.False(talk.canvas.activeSelf);
@@ -132,7 +136,9 @@ public class DTests : Scene
         Assert.True(talk.canvas.activeSelf);
         Tap(KeyCode.Mouse0);
         Assert.Equal("（日语）体验虫洞实验终结，实验验证异维空间穿越可能性,达成实验目的。", talk.textbox.text);
-        Tap(KeyCode.Mouse0, 4);
+        Tap(KeyCode.Mouse0, 5);
+        Assert.Equal(talk.texts_Japanese[6], talk.textbox.text);
+        Assert.True(talk.canvas.activeSelf);
         Assert.False(talk.end_dark.activeSelf);
         Tap(KeyCode.Mouse0);
         Assert.Equal(1, Time.timeScale);

@@ -74,6 +74,7 @@ public class E1Tests : Scene
         StandIn.Touch(board.gameObject, monster);
         StandIn.Press(KeyCode.W);
         StandIn.Frame(1);
+        StandIn.Release(KeyCode.W);
         Assert.False(board.pic.activeSelf);
         StandIn.Touch(board.gameObject, player);
         StandIn.Frame(1);
@@ -97,6 +98,7 @@ public class E1Tests : Scene
         StandIn.Touch(board.gameObject, Obj("monster", "monster"));
         StandIn.Press(KeyCode.E);
         StandIn.Frame(1);
+        StandIn.Release(KeyCode.E);
         Assert.False(board.sign.activeSelf || board.text.activeSelf);
         StandIn.Touch(board.gameObject, player);
         Assert.True(board.sign.activeSelf);
@@ -107,6 +109,12 @@ public class E1Tests : Scene
         Assert.True(board.text.activeSelf);
         StandIn.Part(board.gameObject, player);
         Assert.False(board.sign.activeSelf || board.text.activeSelf);
+        StandIn.Release(KeyCode.E);
+        StandIn.Touch(board.gameObject, player);
+        Time.timeScale = 0.5f;
+        StandIn.Press(KeyCode.E);
+        StandIn.Frame(2);
+        Assert.True(board.text.activeSelf);
     }
 
     [Fact]

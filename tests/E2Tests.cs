@@ -40,7 +40,7 @@ public class E2Tests : Scene
     {
         var s = Make<spawner>("spawner", x => { x.time = 100; x.monster = StandIn.Prefab("bat"); });
         s.transform.position = new Vector3(3, 4, 0);
-        int[] gaps = { 100, 100, 80, 60 };
+        int[] gaps = { 100, 100, 80, 60, 40, 21, 21 };
         foreach (int gap in gaps)
         {
             int before = Clones("bat").Length;
@@ -140,7 +140,7 @@ public class E2Tests : Scene
         Assert.True(hole.weapon.activeSelf);
         StandIn.Frame(1);
         Assert.False(hole.weapon.activeSelf);
-        Assert.Equal(0.25f, sprite.color.a, 4);
+        Assert.Equal(0.5f, sprite.color.a, 4);
         StandIn.Frame(49);
         Assert.True(hole != null);
         StandIn.Frame(1);

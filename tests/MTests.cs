@@ -385,6 +385,17 @@ public class MTests : Scene
     }
 
     [Fact]
+    public void level_change_ctrl_takes_a_W_press_on_a_frame_without_a_physics_step()
+    {
+        var exit = Make<level_change_ctrl>("exit", e => { e.next_level = "level4"; Trigger(e); });
+        StandIn.Touch(exit.gameObject, Obj("walker", "Player"));
+        Time.timeScale = 0.5f;
+        StandIn.Press(KeyCode.W);
+        StandIn.Frame(2);
+        Assert.Equal("level4", Active);
+    }
+
+    [Fact]
     public void 菜单控制_Escape_pauses_and_resumes_and_load_menu_returns_to_the_title()
     {
         var menu = Make<菜单控制>("menu");

@@ -40,8 +40,8 @@ public class 看图说话 : MonoBehaviour
         }
 
         if (language == "Chinese") {
-            textbox.text = texts_Chinese[index];
-            if (index == texts_Chinese.Length - 1)
+            if (index < texts_Chinese.Length) textbox.text = texts_Chinese[index];
+            if (index == texts_Chinese.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1;
@@ -54,8 +54,8 @@ public class 看图说话 : MonoBehaviour
 
         if (language == "English")
         {
-            textbox.text = texts_English[index];
-            if (index == texts_English.Length - 1)
+            if (index < texts_English.Length) textbox.text = texts_English[index];
+            if (index == texts_English.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1;
@@ -68,8 +68,8 @@ public class 看图说话 : MonoBehaviour
 
         if (language == "Japanese")
         {
-            textbox.text = texts_Japanese[index];
-            if (index == texts_Japanese.Length - 1)
+            if (index < texts_Japanese.Length) textbox.text = texts_Japanese[index];
+            if (index == texts_Japanese.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1;

@@ -9,7 +9,7 @@ public class show_pic : MonoBehaviour
         pic.SetActive(false);
     }
     private void OnTriggerStay2D(Collider2D collision){
-        if (Input.GetKeyDown(KeyCode.W))
+        if (Input.GetKey(KeyCode.W))
         {
             if(collision.gameObject.tag == "Player")
             {

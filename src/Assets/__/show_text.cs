@@ -13,7 +13,7 @@ public class show_text : MonoBehaviour
         text.SetActive(false);
     }
     private void OnTriggerStay2D(Collider2D collision){
-        if (Input.GetKeyDown(KeyCode.E))
+        if (Input.GetKey(KeyCode.E))
         {
             if(collision.gameObject.tag == "Player")
             {

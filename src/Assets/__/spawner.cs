@@ -17,7 +17,7 @@ public class spawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(timer == 0 && is_spawn == false){
+        if(timer <= 0 && is_spawn == false){
             Instantiate(monster,transform.position,Quaternion.identity);
             timer = time;
             is_spawn = true;

@@ -38,7 +38,7 @@ public static class save_system
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new save_binder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             level_data data = formatter.Deserialize(stream) as level_data;
             stream.Close();
@@ -72,7 +72,7 @@ public static class save_system
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new save_binder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             player_data data = formatter.Deserialize(stream) as player_data;
             stream.Close();
@@ -105,7 +105,7 @@ public static class save_system
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new save_binder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             ammo_data data = formatter.Deserialize(stream) as ammo_data;
             stream.Close();
@@ -138,7 +138,7 @@ public static class save_system
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new save_binder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             language_data data = formatter.Deserialize(stream) as language_data;
             stream.Close();

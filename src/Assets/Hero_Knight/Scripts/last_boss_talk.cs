@@ -60,8 +60,8 @@ public class 最终boss对话 : MonoBehaviour
         if (language == "Chinese")
         {
 
-            textbox.text = texts_Chinese[index];
-            if (index == texts_Chinese.Length - 1)
+            if (index < texts_Chinese.Length) textbox.text = texts_Chinese[index];
+            if (index == texts_Chinese.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1;
@@ -78,8 +78,8 @@ public class 最终boss对话 : MonoBehaviour
         if (language == "English")
         {
 
-            textbox.text = texts_English[index];
-            if (index == texts_English.Length - 1)
+            if (index < texts_English.Length) textbox.text = texts_English[index];
+            if (index == texts_English.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1;
@@ -96,8 +96,8 @@ public class 最终boss对话 : MonoBehaviour
         if (language == "Japanese")
         {
 
-            textbox.text = texts_Japanese[index];
-            if (index == texts_Japanese.Length - 1)
+            if (index < texts_Japanese.Length) textbox.text = texts_Japanese[index];
+            if (index == texts_Japanese.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1;

@@ -9,7 +9,7 @@ namespace TMPro
             // Check for valid characters and if found, insert them to the text
             if (ch >= '0' && ch <= '9')
             {
-                text += ch.ToString();
+                text = text.Insert(pos, ch.ToString());
                 pos += 1;
                 return ch;
             }

@@ -22,7 +22,7 @@ public class 黑洞 : MonoBehaviour
         }
         if (timer > 100 && timer < 200)
         {
-            this.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1 - 0.005f * timer);
+            this.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 2 - 0.01f * timer);
         }
         if (timer == 60)
         {

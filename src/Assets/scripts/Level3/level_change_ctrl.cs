@@ -20,7 +20,7 @@ public class level_change_ctrl : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D collision)
     {
-        if(Input.GetKeyDown(KeyCode.W) && collision.gameObject.tag == "Player")
+        if(Input.GetKey(KeyCode.W) && collision.gameObject.tag == "Player")
         {
             SceneManager.LoadScene(next_level);
         }
