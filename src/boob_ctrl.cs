@@ -451,6 +451,7 @@ public class boob_ctrl : MonoBehaviour
 
             weapon.SetActive(false);
             weapon2.SetActive(false);
+            weapon3.SetActive(false);
 
             gameObject.layer = LayerMask.NameToLayer("dead enemy");
 

@@ -150,6 +150,24 @@ public class N1Tests : Scene
     }
 
     [Fact]
+    public void 新玩家ctrl_R_after_a_death_before_any_bonfire_restarts_where_it_began()
+    {
+        var p = NewPlayer();
+        Carry(p);
+        p.transform.position = new Vector3(3, 1, 0);
+        StandIn.Frame(1);
+        Hit(p, 3, "tall");
+        StandIn.Frame(402);
+        Assert.Equal("CG_Hang", Active);
+        StandIn.Press(KeyCode.R);
+        StandIn.Frame(1);
+        Assert.Equal("level", Active);
+        Assert.Equal(new Vector3(3, 1, 0), p.transform.position);
+        Assert.Equal(1, p.med_number);
+        Assert.Equal(10, p.stick_number);
+    }
+
+    [Fact]
     public void 新玩家ctrl_summons_the_yellow_and_purple_allies_once_their_cooldowns_allow()
     {
         var p = NewPlayer();
@@ -260,6 +278,24 @@ public class N1Tests : Scene
         Assert.False(p.is_dead);
         Assert.Equal(6, p.HP);
         Assert.Equal(new Vector3(4, 2, 0), p.transform.position);
+    }
+
+    [Fact]
+    public void 新恐夜症player_R_after_a_death_before_any_bonfire_restarts_where_it_began()
+    {
+        var p = OldPlayer();
+        Carry(p);
+        p.transform.position = new Vector3(3, 1, 0);
+        StandIn.Frame(1);
+        Hit(p, 4, "普通");
+        StandIn.Frame(402);
+        Assert.Equal("CG1", Active);
+        StandIn.Press(KeyCode.R);
+        StandIn.Frame(1);
+        Assert.Equal("level", Active);
+        Assert.Equal(new Vector3(3, 1, 0), p.transform.position);
+        Assert.Equal(1, p.med_number);
+        Assert.Equal(10, p.stick_number);
     }
 
     [Fact]

@@ -336,6 +336,29 @@ public class N2Tests : Scene
     }
 
     [Fact]
+    public void butcher_ctrl_drops_its_knife_hitbox_when_staggered_or_killed_mid_chop()
+    {
+        var b = Enemy<butcher_ctrl>();
+        StandIn.Frame(1);
+        Hit(b);
+        StandIn.Frame(171);
+        Meet(b.atk_collider);
+        StandIn.Frame(65);
+        Assert.True(b.weapon.activeSelf);
+        Hit(b, 5);
+        StandIn.Frame(1);
+        Assert.Equal("knife_hit", State(b.animator));
+        Assert.False(b.weapon.activeSelf);
+        StandIn.Frame(39 + 65); // the stagger ends, the next chop's hitbox is on
+        Assert.True(b.weapon.activeSelf);
+        Player.atk_damage = 260;
+        Hit(b);
+        StandIn.Frame(5);
+        Dead(b, b.animator, "knife_death");
+        Assert.False(b.weapon.activeSelf);
+    }
+
+    [Fact]
     public void butcher_ctrl_chases_up_close_chopping_four_times()
     {
         var b = Enemy<butcher_ctrl>();

@@ -158,6 +158,9 @@ public class N3Tests : Scene
         Hit(boss, 8);
         StandIn.Frame(2);
         Assert.Equal("monster3_fall", State(boss.animator));
+        StandIn.Frame(50); // the stagger stops the leap and starts no attack
+        Assert.Equal("monster3_fall", State(boss.animator));
+        Assert.Equal(0, boss.GetComponent<Rigidbody2D>().velocity.x);
         PlayerDies(player);
         Assert.Equal("monster1_finish", State(boss.animator));
     }

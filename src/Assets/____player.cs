@@ -131,6 +131,10 @@ public class 新恐夜症player : MonoBehaviour
         {
             gameObject.transform.position = new Vector2(-123.7f, 32.2f);
         }
+        pos = transform.position;
+        scene = SceneManager.GetActiveScene().name;
+        save_med_number = med_number;
+        save_stick_number = stick_number;
 
     }
     private void ChangeAnimationState(int new_state)

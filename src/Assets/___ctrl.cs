@@ -126,6 +126,10 @@ public class 新玩家ctrl : MonoBehaviour
         {
             gameObject.transform.position = new Vector2(-123.7f, 32.2f);
         }
+        pos = transform.position;
+        scene = SceneManager.GetActiveScene().name;
+        save_med_number = med_number;
+        save_stick_number = stick_number;
     }
     /// <summary>
     /// 播放动画

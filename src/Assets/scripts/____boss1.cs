@@ -151,7 +151,13 @@ public class 新恐夜症boss1 : MonoBehaviour
             atk_cd = 0;
             atk_timer2 = 0f;
             weapon2.SetActive(false);
+            weapon3.SetActive(false);
             is_atk2 = false;
+            is_atk3 = false;
+            atk_timer3 = 0;
+            laser.SetActive(false);
+            is_atk4 = false;
+            atk_timer4 = 0;
 
             audio_source3.Stop();
         }
@@ -325,7 +331,7 @@ public class 新恐夜症boss1 : MonoBehaviour
             /*攻击3*/
             
             if (status == "move" && atk_collider3.GetComponent<trigger_collider_ctrl>().is_collide
-                && !is_atk && !is_atk2 && !is_atk4 && atk_cd <= 0)
+                && !is_atk && !is_atk2 && !is_atk4 && atk_cd <= 0 && !is_hit)
             {
                 is_atk3 = true;
 
@@ -367,7 +373,7 @@ public class 新恐夜症boss1 : MonoBehaviour
 
             /*攻击4*/
             if (status == "move" && atk_collider4.GetComponent<trigger_collider_ctrl>().is_collide
-       && !is_atk && !is_atk2 && !is_atk3 && atk_cd <= 0)
+       && !is_atk && !is_atk2 && !is_atk3 && atk_cd <= 0 && !is_hit)
             {
                 is_atk4 = true;
 
@@ -567,6 +573,7 @@ public class 新恐夜症boss1 : MonoBehaviour
             ChangeAnimationState(monster_die);
             weapon.SetActive(false);
             weapon2.SetActive(false);
+            weapon3.SetActive(false);
             laser.SetActive(false);
             Destroy(BGM2);
 

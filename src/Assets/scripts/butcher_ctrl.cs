@@ -110,6 +110,7 @@ public class butcher_ctrl : MonoBehaviour
             atk_cd = 0f;
             atk_timer2 = 0;
             is_atk2 = false;
+            weapon.SetActive(false);
             audio_source3.Stop();
         }
         if (hit_timer >= 40)
@@ -386,6 +387,7 @@ public class butcher_ctrl : MonoBehaviour
 
 
                 is_dead = true;
+                weapon.SetActive(false);
                 audio_source3.Stop();
 
             }

@@ -213,11 +213,11 @@ public class 大怪ctrl : MonoBehaviour
             if (status == "move" && !is_atk && !is_atk2 && !is_atk3 && !is_atk4 && !is_hit)
             {
                 foot_timer++;
-                if (foot_timer%125==0&&step_counter%2==0)
+                if (foot_timer%127==125&&step_counter%2==0)
                 {
                     weapon1.SetActive(true);
                 }
-                if (foot_timer % 125 == 0 && step_counter % 2 == 1)
+                if (foot_timer % 127 == 125 && step_counter % 2 == 1)
                 {
                     weapon2.SetActive(true);
                 }
