@@ -97,7 +97,7 @@ public class zombie_player_strl : MonoBehaviour
             if (shoot_timer > 80) { is_shoot = false; }
         }
 
-        if (hp == 0)
+        if (hp <= 0)
         {
             ChangeAnimationState(player_die);
            

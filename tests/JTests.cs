@@ -95,6 +95,10 @@ public class JTests : Scene
         StandIn.Press(KeyCode.L);
         StandIn.Frame(1);
         Assert.Equal("player_idle", State(p.animator));
+        StandIn.Press(KeyCode.K);
+        StandIn.Frame(1);
+        Assert.Equal(16, rb.velocity.y);
+        Assert.Equal("player_jump", State(p.animator));
 
         p.transform.position = new Vector3(30, 5);
         Platform(31.2f, 5, 1, 10);

@@ -84,6 +84,19 @@ public class ZTTests : Scene
     }
 
     [Fact]
+    public void zombie_player_strl_dies_when_two_enemy1_hits_in_one_step_take_its_last_hp()
+    {
+        var z = Zombie();
+        var zombie = Obj("zombie", "enemy1", true);
+        Hit(z, zombie, 2);
+        StandIn.Frame(1);
+        Hit(z, zombie, 2);
+        StandIn.Frame(1);
+        Assert.Equal("player_die", State(z.animator));
+        Assert.Equal(new[] { z.scream }, StandIn.Played(z.GetComponent<AudioSource>()));
+    }
+
+    [Fact]
     public void 立绘切换_shows_the_portrait_for_the_players_hp_and_loads_CG1_300_ticks_after_death()
     {
         var z = Zombie();
@@ -141,7 +154,16 @@ public class ZTTests : Scene
         StandIn.Frame(1);
         Assert.True(t.is_collide);
         StandIn.Part(t.gameObject, goblin);
+        StandIn.Frame(1);
+        Assert.False(t.is_collide);
         StandIn.Touch(t.gameObject, Obj("ally", "塔防player"));
+        StandIn.Frame(1);
+        Assert.False(t.is_collide);
+        StandIn.Touch(t.gameObject, goblin);
+        StandIn.Touch(t.gameObject, Obj("ground"));
+        StandIn.Frame(2);
+        Assert.True(t.is_collide);
+        goblin.tag = "dead_body";
         StandIn.Frame(1);
         Assert.False(t.is_collide);
     }
@@ -156,7 +178,16 @@ public class ZTTests : Scene
         StandIn.Frame(1);
         Assert.True(t.is_collide);
         StandIn.Part(t.gameObject, ally);
+        StandIn.Frame(1);
+        Assert.False(t.is_collide);
         StandIn.Touch(t.gameObject, Obj("goblin", "塔防enemy"));
+        StandIn.Frame(1);
+        Assert.False(t.is_collide);
+        StandIn.Touch(t.gameObject, ally);
+        StandIn.Touch(t.gameObject, Obj("ground"));
+        StandIn.Frame(2);
+        Assert.True(t.is_collide);
+        ally.tag = "dead_body";
         StandIn.Frame(1);
         Assert.False(t.is_collide);
     }

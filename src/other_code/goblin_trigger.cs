@@ -3,6 +3,7 @@ using UnityEngine;
 public class goblin_trigger : MonoBehaviour
 {
     public bool is_collide;
+    GameObject target;
     // Start is called before the first frame update
     void Start()
     {
@@ -19,8 +20,16 @@ public class goblin_trigger : MonoBehaviour
         if(collision.gameObject.tag == "塔防player")
         {
             is_collide = true;
+            target = collision.gameObject;
         }
-        else
+        else if(collision.gameObject == target)
+        {
+            is_collide = false;
+        }
+    }
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        if(collision.gameObject == target)
         {
             is_collide = false;
         }

@@ -3,6 +3,7 @@ using UnityEngine;
 public class 塔防trigger : MonoBehaviour
 {
     public bool is_collide;
+    GameObject target;
     // Start is called before the first frame update
     void Start()
     {
@@ -24,8 +25,16 @@ public class 塔防trigger : MonoBehaviour
         if(collision.gameObject.tag == "塔防enemy")
         {
             is_collide = true;
+            target = collision.gameObject;
         }
-        else
+        else if(collision.gameObject == target)
+        {
+            is_collide = false;
+        }
+    }
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if(collision.gameObject == target)
         {
             is_collide = false;
         }

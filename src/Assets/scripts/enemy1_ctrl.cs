@@ -119,7 +119,7 @@ public class enemy1_ctrl : MonoBehaviour
                     timer2 = 0;
                 }
             }
-            if (trigger_timer > 90)
+            if (trigger_timer > 90 || player.GetComponent<player_ctrl>().is_dead)
             {
                 triggered = false;
             }
@@ -128,6 +128,7 @@ public class enemy1_ctrl : MonoBehaviour
                 
                 timer ++;
                 timer2 = 0;
+                weapon.SetActive(false);
 
                 if (timer > 0 && timer < 100)
                 {

@@ -421,6 +421,7 @@ public class ninja_ctrl : MonoBehaviour
             blood_timer++;
             weapon.SetActive(false);
             weapon2.SetActive(false);
+            weapon3.SetActive(false);
             gameObject.layer = LayerMask.NameToLayer("dead enemy");
             rb.velocity = new Vector2(0, rb.velocity.y);
 

@@ -146,6 +146,9 @@ public class player_ctrl : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.K) && is_on_wall == false && jump_count > 0 && is_atk == false && is_flash == false)
             {
                 jump_count--;
+                rb.velocity = Vector2.up * 16;
+                is_jump = true;
+                ChangeAnimationState(player_jump);
             }
             if (Input.GetKeyDown(KeyCode.J) && !is_on_wall && is_atk == false)
             {
