@@ -104,6 +104,7 @@ public class 触手ctrl : MonoBehaviour
             is_atk = false;
             atk_timer = 0;
             atk_cd = 0;
+            weapon.SetActive(false);
         }
         if(hit_timer >= 50)
         {
