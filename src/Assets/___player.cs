@@ -230,7 +230,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "enemy1" && !is_dead &&!is_invincible) {
             death_method = "normal";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=1;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -239,7 +239,7 @@ public class 新血姬player : MonoBehaviour
         if((collision.gameObject.tag == "level2 enemy1"||collision.gameObject.tag == "level2 enemy2") && !is_dead &&!is_invincible) {
             death_method = "normal2";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=1;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -248,7 +248,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "enemy2" && !is_dead &&!is_invincible) {
             death_method = "decap";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=2;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -265,7 +265,7 @@ public class 新血姬player : MonoBehaviour
       if(collision.gameObject.tag == "boss1" && !is_dead &&!is_invincible) {
             death_method = "disect";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=4;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -274,7 +274,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "boss3" && !is_dead &&!is_invincible) {
             death_method = "bisect";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=5;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -284,7 +284,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "arrow"&& !is_dead &&!is_invincible) {
             death_method = "arrow";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=6;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -294,7 +294,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "level3 enemy"&& !is_dead &&!is_invincible) {
             death_method = "level3";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=1;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -303,7 +303,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "ninja"&& !is_dead &&!is_invincible) {
             death_method = "ninja";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=2;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -312,7 +312,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "level4 enemy"&& !is_dead &&!is_invincible) {
             death_method = "level4 enemy";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=2;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
@@ -321,7 +321,7 @@ public class 新血姬player : MonoBehaviour
         if(collision.gameObject.tag == "boss4"&& !is_dead &&!is_invincible) {
             death_method = "boss4";
             HP -= 5;
-            rb.AddForce(transform.right*2000*-transform.localScale.y);
+            rb.AddForce(transform.right*2000*-transform.localScale.x);
             enemy_number=2;
             Instantiate(particle_blood, blood_pos.transform.position, Quaternion.identity);
             Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);

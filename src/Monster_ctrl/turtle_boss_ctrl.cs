@@ -86,12 +86,12 @@ public class final_ctrl : MonoBehaviour
     private bool is_dead;
 
     public SpriteRenderer[] bossRenderer;
-    private Color originalColor;
+    private Color[] originalColor;
 
     // Start is called before the first frame update
     void Start()
     {
-        originalColor = bossRenderer[1].color;
+        originalColor = System.Array.ConvertAll(bossRenderer, r => r.color);
         
         weapon.SetActive(false);
         weapon2.SetActive(false);
@@ -386,7 +386,7 @@ public class final_ctrl : MonoBehaviour
         // 恢復原本的顏色
         for (int i = 0; i < bossRenderer.Length; i++)
         {
-            bossRenderer[i].color = originalColor;
+            bossRenderer[i].color = originalColor[i];
         }
     }
 

@@ -98,6 +98,7 @@ public class boss1_ctrl : MonoBehaviour
             temp_limb3.GetComponent<Rigidbody2D>().velocity = new Vector2(7, 4);
             Instantiate(blood,transform.position, Quaternion.identity);
             Destroy(gameObject);
+            enabled = false;
         }
         float vel_y = 2.5f;
         if (!is_dead)

@@ -495,6 +495,10 @@ public class 新恐夜症boss1 : MonoBehaviour
         {
             ChangeAnimationState(monster_finish);
             rb.velocity = new Vector2(0, rb.velocity.y);
+            weapon.SetActive(false);
+            weapon2.SetActive(false);
+            weapon3.SetActive(false);
+            laser.SetActive(false);
         }
         if (hit_counter >= 9)
         {

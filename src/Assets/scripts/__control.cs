@@ -44,6 +44,7 @@ public class 大头control : MonoBehaviour
     public GameObject Big_BLOOD;
     //attributes
     public float hp = 8;
+    float start_hp;
     float speed = 2;
     float atk_cd = 40;
     bool is_hit;
@@ -111,6 +112,7 @@ public class 大头control : MonoBehaviour
         rb.AddForce(transform.right * start_pos);
         player = GameObject.Find("新玩家");
         no_blood = GameObject.Find("no blood");
+        start_hp = hp;
     }
     void ChangeAnimationState(string new_state)
     {
@@ -159,7 +161,7 @@ public class 大头control : MonoBehaviour
             {
                 ChangeAnimationState(monster_idle);
             }
-            if (trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide || hp != 8)
+            if (trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide || hp != start_hp)
             {
                 if (trigger_timer <= 5)
                 {

@@ -6,6 +6,7 @@ public class 特工ctrl : MonoBehaviour
     string status = "idle";
     Rigidbody2D rb;
     public float hp = 8;
+    float start_hp;
     private float speed = 4;
     public GameObject dead;
     public GameObject head;
@@ -77,6 +78,7 @@ public class 特工ctrl : MonoBehaviour
         rb.AddForce(transform.right * start_pos);
         player = GameObject.Find("新玩家");
         no_blood = GameObject.Find("no blood");
+        start_hp = hp;
     }
     void ChangeAnimationState(string new_state)
     {
@@ -127,7 +129,7 @@ public class 特工ctrl : MonoBehaviour
             {
                 ChangeAnimationState(monster_idle);
             }
-            if (trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide == true || hp != 8)
+            if (trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide == true || hp != start_hp)
             {
                 if(trigger_timer <= 5)
                 {

@@ -210,9 +210,10 @@ public class enemy3_ctrl : MonoBehaviour
             {
                 triggered2 = false;
             }
-            if(trigger_timer > 125)
+            if(trigger_timer > 125 || player.GetComponent<新血姬player>().is_dead)
             {
                 triggered = false;
+                weapon.SetActive(false);
             }
             if (triggered == false&&triggered2==false&&triggered3==true)
             {

@@ -40,6 +40,7 @@ public class 触手ctrl : MonoBehaviour
     private string monster_sprint = "monster_sprint";//怪物跳跃
     private string monster_fall = "tentacle fall";
     public float hp = 16;//怪物血量
+    float start_hp;
     private float speed = 1.5f;//移动速度
     public GameObject atk_collider;
     private GameObject no_blood;
@@ -80,6 +81,7 @@ public class 触手ctrl : MonoBehaviour
         rb.AddForce(transform.right * start_pos);
         player = GameObject.Find("新玩家");
         no_blood = GameObject.Find("no blood");
+        start_hp = hp;
 
     }
 
@@ -115,6 +117,10 @@ public class 触手ctrl : MonoBehaviour
         {
             blood_timer++;
         }
+        if(player.GetComponent<新玩家ctrl>().is_dead)
+        {
+            player_dead = true;
+        }
 
         atk_cd--;
         walk_timer++;
@@ -145,7 +151,7 @@ public class 触手ctrl : MonoBehaviour
                 ChangeAnimationState(this.monster_idle);//切换idle
             }
 
-            if(trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide| hp != 16)//触发
+            if(trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide| hp != start_hp)//触发
             {
                 if(trigger_timer <= 5)
                 {

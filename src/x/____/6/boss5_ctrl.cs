@@ -24,6 +24,7 @@ public class boss5_ctrl : MonoBehaviour
     
     //變數
     public float hp = 12;
+    float start_hp;
     string status;
     private Rigidbody2D rb;
     private float speed = 6;
@@ -91,6 +92,7 @@ public class boss5_ctrl : MonoBehaviour
         //必須定位生怪點後production
         rb.AddForce(transform.right * start_pos);
         boss2.SetActive(false);
+        start_hp = hp;
     }
     private void ChangeAnimationState(string new_state)
     {
@@ -159,7 +161,7 @@ public class boss5_ctrl : MonoBehaviour
             {   
                 ChangeAnimationState(monster_idle);
             }
-            if(trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide || hp != 12)
+            if(trigger_collider.GetComponent<trigger_collider_ctrl>().is_collide || hp != start_hp)
             {   if(trigger_timer <= 5)
                 {
                     status = "triggered";
