@@ -69,7 +69,7 @@ public class enemy1_ctrl : MonoBehaviour
         {
             ChangeAnimationState(enemy_die);
         }
-        bool A=false;
+        bool is_dash=false;
         
         if(is_dead == false)
         {
@@ -95,21 +95,21 @@ public class enemy1_ctrl : MonoBehaviour
                 if (timer2 > 20 && timer2 < 36)
                 {
                     weapon.SetActive(true);
-                    if (player.transform.position.x-2f >= gameObject.transform.position.x&&A==false)
+                    if (player.transform.position.x-2f >= gameObject.transform.position.x&&is_dash==false)
                     {
-                        A=true;
+                        is_dash=true;
                         rb.velocity = new Vector2(8, rb.velocity.y);
 
                     }
-                    else if (player.transform.position.x + 2f < gameObject.transform.position.x&&A==false)
+                    else if (player.transform.position.x + 2f < gameObject.transform.position.x&&is_dash==false)
                     {
-                        A = true;
+                        is_dash = true;
                         rb.velocity = new Vector2(-8, rb.velocity.y);
                     }
                 }
                 else if (timer2 > 36 && timer2 < 100)
                 {
-                    A=false;
+                    is_dash=false;
                     weapon.SetActive(false);
                     ChangeAnimationState(enemy_idel);
                     rb.velocity = new Vector2(0, rb.velocity.y);

@@ -88,7 +88,7 @@ public class enemy2_ctrl : MonoBehaviour
             }
         }
         
-        bool A=false;
+        bool is_dash=false;
         
         if(is_dead == false)
         {
@@ -104,18 +104,18 @@ public class enemy2_ctrl : MonoBehaviour
                 }
                 if (timer2 >20 && timer2 <23)
                 {
-                    if (player.transform.position.x-2f >= gameObject.transform.position.x && A==false)
+                    if (player.transform.position.x-2f >= gameObject.transform.position.x && is_dash==false)
                     {
                         Instantiate(shuriken_right,shoot_pos,Quaternion.identity);
                     }
-                    else if (player.transform.position.x + 2f < gameObject.transform.position.x && A == false)
+                    else if (player.transform.position.x + 2f < gameObject.transform.position.x && is_dash == false)
                     {
                         Instantiate(shuriken_left,shoot_pos,Quaternion.identity);
                     }
                 }
                 else if (timer2 > 46 && timer2 < 100)
                 {
-                    A=false;
+                    is_dash=false;
                     ChangeAnimationState(enemy_idel);
                     rb.velocity = new Vector2(0, rb.velocity.y);
                 }
