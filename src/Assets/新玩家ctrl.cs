@@ -1498,21 +1498,21 @@ public class 新玩家ctrl : MonoBehaviour
         rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y - gravity * Time.fixedDeltaTime);//自由落体
         if (!is_dead)
         {
-            float dir_dire = 0;//方向计算器初始化
+            float raw_direction = 0;//方向计算器初始化
             atk_cdr += 1;
-            dir_dire = Input.GetAxisRaw("Horizontal");//GetAxisRaw即使输入AD直接输出1和-1，适合数字-像素游戏
-            direction = Mathf.Abs(dir_dire);
+            raw_direction = Input.GetAxisRaw("Horizontal");//GetAxisRaw即使输入AD直接输出1和-1，适合数字-像素游戏
+            direction = Mathf.Abs(raw_direction);
             Vector3 dir = transform.localScale;//储存缩放值用的
             if (atk_timer == 0 || atk_timer >= 13 || is_jump || is_double_jujmp)
             {
                 if (!is_flash && !is_block && !is_atk && !is_hit && !is_range && !is_charging)
                 {
-                    rb.velocity = new Vector2(speed * dir_dire * Time.fixedDeltaTime * 36f, rb.velocity.y);//左右键输入储存值（1，-1，0）*速度*0.02*36
-                    if (dir_dire < 0)
+                    rb.velocity = new Vector2(speed * raw_direction * Time.fixedDeltaTime * 36f, rb.velocity.y);//左右键输入储存值（1，-1，0）*速度*0.02*36
+                    if (raw_direction < 0)
                     {
                         dir.x = -scale.x;
                     }
-                    if (dir_dire > 0)
+                    if (raw_direction > 0)
                     {
                         dir.x = scale.x;
                     }//往前走
