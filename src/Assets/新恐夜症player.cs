@@ -79,7 +79,7 @@ public class 新恐夜症player : MonoBehaviour
     public float med_number;
     float save_med_number;
     public float gold;
-    GameObject is_blood;
+    GameObject no_blood;
     public GameObject stick;
     public GameObject arm;
     public GameObject leg;
@@ -119,7 +119,7 @@ public class 新恐夜症player : MonoBehaviour
         scale = transform.localScale;
         rb = gameObject.GetComponent<Rigidbody2D>();
         weapon.SetActive(false);
-        is_blood = GameObject.Find("no blood");
+        no_blood = GameObject.Find("no blood");
         gold = PlayerPrefs.GetFloat("money");
         med_number = PlayerPrefs.GetFloat("med");
         stick_number = PlayerPrefs.GetFloat("stick");
@@ -466,7 +466,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -300f);
                 enemy_number = 1;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -496,7 +496,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -300f);
                 enemy_number = 2;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -526,7 +526,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -900f);
                 enemy_number = 3;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -555,7 +555,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right * -1200f);
                 enemy_number = 3;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -584,7 +584,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right *  -900f);
                 enemy_number = 4;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -613,7 +613,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x*-500f);
                 enemy_number = 6;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -642,7 +642,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -800f);
                 enemy_number = 7;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -671,7 +671,7 @@ public class 新恐夜症player : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -500f);
                 enemy_number = 8;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     GameObject temp = Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }

@@ -78,7 +78,7 @@ public class 新玩家ctrl : MonoBehaviour
     public float med_number;//剩余医疗包
     private float save_med_number;//暂存剩余医疗包
     public float gold;//金币数量
-    private GameObject is_blood;
+    private GameObject no_blood;
     public GameObject stick, arm, leg, head;//子弹和尸体
     private bool is_on_board;//是否在平台
     private bool is_cdr;//能量恢复条
@@ -112,7 +112,7 @@ public class 新玩家ctrl : MonoBehaviour
         // 赋值操作的主体是GameObject
         weapon.SetActive(false);//普通攻击的刀光
         weapon2.SetActive(false);//重击的刀光
-        is_blood = GameObject.Find("no blood");
+        no_blood = GameObject.Find("no blood");
         
         gold = PlayerPrefs.GetFloat("money");
         med_number = PlayerPrefs.GetFloat("med");
@@ -580,7 +580,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -300);
                 enemy_number = 1;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -613,7 +613,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -300);
                 enemy_number = 2;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -645,7 +645,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -800);//冲量倍数
                 enemy_number = 3;//enermy number数字导致不同死法，后面设置到死法的动画种类
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);//滤镜
                 }
@@ -675,7 +675,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * -1200);//无视主角朝向
                 enemy_number = 3;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -708,7 +708,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right  * -700);
                 enemy_number = 4;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -740,7 +740,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -400);
                 enemy_number = 6;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -772,7 +772,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -600);
                 enemy_number = 7;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -804,7 +804,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -400);
                 enemy_number = 8;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -836,7 +836,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -400);
                 enemy_number = 9;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -879,7 +879,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -100);
                 enemy_number = 11;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -911,7 +911,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -400);
                 enemy_number = 12;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -942,7 +942,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -100);
                 enemy_number = 13;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -973,7 +973,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -450);
                 enemy_number = 14;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1005,7 +1005,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -150);
                 enemy_number = 15;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1037,7 +1037,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -150);
                 enemy_number = 16;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1069,7 +1069,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -300);
                 enemy_number = 17;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1101,7 +1101,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -900);
                 enemy_number = 18;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1133,7 +1133,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -200);
                 enemy_number = 19;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1164,7 +1164,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -100);
                 enemy_number = 20;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1195,7 +1195,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -200);
                 enemy_number = 21;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
@@ -1226,7 +1226,7 @@ public class 新玩家ctrl : MonoBehaviour
                 }
                 rb.AddForce(transform.right * gameObject.transform.localScale.x * -200);
                 enemy_number = 22;
-                if (!is_blood.GetComponent<没血>().no_blood)
+                if (!no_blood.GetComponent<没血>().no_blood)
                 {
                     Instantiate(pic_blood, blood_pos.transform.position, Quaternion.identity);
                 }
