@@ -184,16 +184,16 @@ public class 特工ctrl : MonoBehaviour
             {
                 audio_source3.Play();
                 
-                var obj = (Instantiate(bullet, knifepos.transform.position, Quaternion.identity)).GetComponent<Rigidbody2D>();
+                var new_bullet = (Instantiate(bullet, knifepos.transform.position, Quaternion.identity)).GetComponent<Rigidbody2D>();
                 if (transform.localScale.x > 0)
                 {
                     Vector2 direction = Quaternion.Euler(0, 0, -90) * Vector2.up;
-                    obj.AddForce(direction * 35, ForceMode2D.Impulse);
+                    new_bullet.AddForce(direction * 35, ForceMode2D.Impulse);
                 }
                 if (transform.localScale.x < 0)
                 {
                     Vector2 direction = Quaternion.Euler(0, 0, 90) * Vector2.up;
-                    obj.AddForce(direction * 35, ForceMode2D.Impulse);
+                    new_bullet.AddForce(direction * 35, ForceMode2D.Impulse);
                 }
             }
             if (atk_timer == 115)
