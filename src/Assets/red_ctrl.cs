@@ -129,19 +129,19 @@ public class red_ctrl : MonoBehaviour
 
         if (is_dead == false)
         {
-            float hunting = 0;
+            float move_hori = 0;
             atk_cdr++;
-            hunting = Input.GetAxisRaw("Horizontal");
-            direction = Mathf.Abs(hunting);
+            move_hori = Input.GetAxisRaw("Horizontal");
+            direction = Mathf.Abs(move_hori);
             Vector3 local_scale = transform.localScale;
             if (is_atk == false)
             {
-                rb.velocity = new Vector2((speed * hunting * Time.fixedDeltaTime) * 80, rb.velocity.y);
-                if (hunting < 0)
+                rb.velocity = new Vector2((speed * move_hori * Time.fixedDeltaTime) * 80, rb.velocity.y);
+                if (move_hori < 0)
                 {
                     local_scale.x = -scale.x;
                 }
-                if (hunting > 0)
+                if (move_hori > 0)
                 {
                     local_scale.x = scale.x;
                 }
