@@ -47,10 +47,10 @@ public class 玩家控制 : MonoBehaviour
         }
         else
         {
-            player_data obj = save_system.load_player();
-            hp = obj.HP;
-            transform.position = new Vector2(obj.position[0], obj.position[1]);
-            unlock = obj.unlock;
+            player_data data = save_system.load_player();
+            hp = data.HP;
+            transform.position = new Vector2(data.position[0], data.position[1]);
+            unlock = data.unlock;
         }
     }
 
