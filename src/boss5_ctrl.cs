@@ -86,7 +86,7 @@ public class boss5_ctrl : MonoBehaviour
         weapon.SetActive(false);
         weapon2.SetActive(false);
         weapon3.SetActive(false);
-        scale = (UnityEngine.Vector2)gameObject.transform.localScale;
+        scale = gameObject.transform.localScale;
         status = "idle"; //ai控制ENEMY的主要狀態
         rb = gameObject.GetComponent<Rigidbody2D>();
         //必須定位生怪點後production
